@@ -70,7 +70,7 @@ namespace EZIDSharedComponents.Components
                     Colors.Orange.Darken2,
                     Colors.Red.Darken2,
                     Colors.DeepPurple.Darken2,
-                    Colors.Grey.Darken2
+                    Colors.Gray.Darken2
                 }
             };
         }

@@ -7,7 +7,6 @@ using Microsoft.Extensions.Localization;
 using MudBlazor;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using SSHManWeb.Shared.Utilities;
 using EZIDSharedComponents.ResourceFiles;
 using System.Linq.Expressions;
 

@@ -8,7 +8,6 @@ using Microsoft.Extensions.Localization;
 using MudBlazor;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using SSHManWeb.Shared.Utilities;
 using EZIDSharedComponents.ResourceFiles;
 
 #nullable enable
@@ -63,7 +62,7 @@ namespace EZIDSharedComponents.Components
 
         protected override void OnParametersSet()
         {
-            _qrImage = $"data:image/png;base64,{PhoneRegistrationObjs?.MicrosoftQRCode.QrCode}";
+            _qrImage = string.IsNullOrWhiteSpace(PhoneRegistrationObjs?.MicrosoftQRCode.QrCode) ? null : $"data:image/png;base64,{PhoneRegistrationObjs.MicrosoftQRCode.QrCode}";
         }
 
     }

@@ -1,0 +1,7 @@
+namespace EZIDWeb.Shared.Models
+{
+    public class DBSupportedCountries
+    {
+        public string CountryName { get; set; }
+    }
+}
