@@ -38,7 +38,7 @@ public class EditDomainCAComponent : ComponentBase
     private async Task TestCAConnectionAsync()
     {
         _testingCA = true;
-        if (string.IsNullOrWhiteSpace(CA.DomainID) && CA.AgentURL.StartsWith("https://portal.ca-service.example", StringComparison.InvariantCultureIgnoreCase))
+        if (string.IsNullOrWhiteSpace(CA.DomainID) && CA.AgentURL.StartsWith("https://portal.certservice.example", StringComparison.InvariantCultureIgnoreCase))
         {
             Snackbar.Add(_localizer["Error please enter the domain ID to test an EZCA CA"], MudBlazor.Severity.Error);
             _testingCA = false;
@@ -119,7 +119,7 @@ public class EditDomainCAComponent : ComponentBase
             CA.AgentURL, value => CA.AgentURL = value, () => CA.AgentURL);
         if (!string.IsNullOrWhiteSpace(CA.AgentURL))
         {
-            if (!CA.AgentURL.StartsWith("https://portal.ca-service.example", StringComparison.InvariantCultureIgnoreCase))
+            if (!CA.AgentURL.StartsWith("https://portal.certservice.example", StringComparison.InvariantCultureIgnoreCase))
             {
                 BuildTextField(builder, 3, "col-sm-12 col-lg-6 col-md-6", "CAName", "CA Name", "Enter CA Name",
                     CA.CAName, value => CA.CAName = value, () => CA.CAName);
@@ -133,7 +133,7 @@ public class EditDomainCAComponent : ComponentBase
         }
         builder.CloseElement();
 
-        if (!string.IsNullOrWhiteSpace(CA.AgentURL) && !CA.AgentURL.StartsWith("https://portal.ca-service.example", StringComparison.InvariantCultureIgnoreCase))
+        if (!string.IsNullOrWhiteSpace(CA.AgentURL) && !CA.AgentURL.StartsWith("https://portal.certservice.example", StringComparison.InvariantCultureIgnoreCase))
         {
             builder.OpenElement(6, "div");
             builder.AddAttribute(7, "class", "row");
