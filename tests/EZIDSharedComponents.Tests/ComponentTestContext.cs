@@ -47,7 +47,7 @@ public abstract class ComponentTestContext : BunitContext, IAsyncLifetime
         return Render(parameters ?? (_ => { }));
     }
 
-    protected List<string> Snackbars => Services.GetRequiredService<ISnackbar>().ShownSnackbars.Select(s => s.Message).ToList();
+    protected List<string?> Snackbars => Services.GetRequiredService<ISnackbar>().ShownSnackbars.Select(s => s.Message).ToList();
 
     // Opens a dialog through IDialogService as the components do, inside a rendered MudDialogProvider.
     protected async Task<IDialogReference> ShowDialogAsync<TDialog>(DialogParameters parameters) where TDialog : IComponent

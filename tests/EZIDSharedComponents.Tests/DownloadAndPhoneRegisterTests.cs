@@ -14,7 +14,7 @@ public class DownloadAndPhoneRegisterTests : ComponentTestContext
     {
         var cut = Render<DownloadAuthenticatorAppComponent>();
 
-        var codes = cut.FindAll("img[alt='QRCode image']").Select(i => i.GetAttribute("src")).ToArray();
+        var codes = cut.FindAll("img[alt='QRCode image']").Select(i => i.GetAttribute("src")!).ToArray();
         string Expected(string link) => "data:image/png;base64," + Convert.ToBase64String(PngByteQRCodeHelper.GetQRCode(link, QRCodeGenerator.ECCLevel.H, 10));
         Assert.Equal([Expected("https://apps.apple.com/us/app/microsoft-authenticator/id983156458"),
             Expected("https://play.google.com/store/apps/details?id=com.azure.authenticator")], codes);

@@ -119,7 +119,7 @@ public class EditDomainComponentTests : ComponentTestContext
         Assert.Equal("false", Box(cut, "Top Secret").GetAttribute("aria-checked"));
         Assert.Equal("true", Box(cut, "Custom").GetAttribute("aria-checked"));
         Assert.Equal("true", Box(cut, OtherDomainID).GetAttribute("aria-checked"));
-        Assert.Empty(cut.FindAll("label.mud-checkbox").Where(l => l.TextContent.Trim() == DomainID));
+        Assert.DoesNotContain(cut.FindAll("label.mud-checkbox"), l => l.TextContent.Trim() == DomainID);
     }
 
     [Fact]

@@ -53,7 +53,7 @@ public class RequestSCComponentTests : ComponentTestContext
     {
         var cut = RenderForm();
 
-        Assert.Equal(["images/app/yubikeynfc.png", "images/app/yubikeyc.png"], cut.FindAll("img.card-img-top").Select(i => i.GetAttribute("src")).ToArray());
+        Assert.Equal(["images/app/yubikeynfc.png", "images/app/yubikeyc.png"], cut.FindAll("img.card-img-top").Select(i => i.GetAttribute("src")!).ToArray());
         Assert.Contains("border-color", cut.Find("img[alt='YubiKey 5 NFC']").ParentElement!.GetAttribute("style"));
     }
 }
