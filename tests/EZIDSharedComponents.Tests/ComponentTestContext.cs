@@ -13,7 +13,7 @@ using SSHManWeb.Shared.Models;
 namespace EZIDSharedComponents.Tests;
 
 // Each test renders the components with the services that the example registers; the website's API is a
-// handler that records each request and answers with Answer (or fails with Status).
+// handler that records each request and answers with Answer, or with Body when set (or fails with Status).
 public abstract class ComponentTestContext : BunitContext, IAsyncLifetime
 {
     protected FakeWebsite Website { get; } = new();
@@ -67,10 +67,12 @@ public class FakeWebsite : HttpMessageHandler
 
     public APIResultModel Answer { get; set; } = new(true, "Done by the website");
 
+    public string? Body { get; set; }
+
     protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
     {
         var body = request.Content == null ? string.Empty : await request.Content.ReadAsStringAsync(cancellationToken);
         Requests.Add((request.Method, request.RequestUri!.ToString(), body));
-        return new HttpResponseMessage(Status) { Content = new StringContent(JsonSerializer.Serialize(Answer)) };
+        return new HttpResponseMessage(Status) { Content = new StringContent(Body ?? JsonSerializer.Serialize(Answer)) };
     }
 }

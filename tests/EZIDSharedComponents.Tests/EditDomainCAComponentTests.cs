@@ -21,9 +21,13 @@ public class EditDomainCAComponentTests : ComponentTestContext
         cut.Find("#CAName").Change("Contoso Root");
         cut.Find("button.btn-primary").Click();
         cut.WaitForAssertion(() => Assert.Contains("Could not reach Contoso Root", Snackbars));
+        Website.Body = "<html>Sign in</html>";
+        cut.Find("button.btn-primary").Click();
+        cut.WaitForAssertion(() => Assert.Contains("Error contacting server, please try again", Snackbars));
         cut.Find("button.float-right").Click();
 
-        var request = Assert.Single(Website.Requests);
+        Assert.Equal("Test Connection", cut.Find("button.btn-primary").TextContent);
+        var request = Website.Requests[0];
         Assert.Equal((HttpMethod.Post, "http://localhost/api/Subscription/CheckCAConnection"), (request.Method, request.Url));
         Assert.Equal("Contoso Root", JsonSerializer.Deserialize<DBDomainCAsModel>(request.Body)!.CAName);
         Assert.Same(ca, removed);

@@ -156,6 +156,11 @@ public class EditDomainComponentTests : ComponentTestContext
         Assert.Equal("http://localhost/api/Subscription/CheckCAConnection", Website.Requests[0].Url);
         Assert.Equal(DomainID, JsonSerializer.Deserialize<DBDomainCAsModel>(Website.Requests[0].Body)!.DomainID);
 
+        Website.Body = "<html>Sign in</html>";
+        cut.FindAll("button").First(b => b.TextContent == "Test Connection").Click();
+        cut.WaitForAssertion(() => Assert.Contains("Error contacting server, please try again", Snackbars));
+        Assert.Equal(2, cut.FindAll("button").Count(b => b.TextContent == "Test Connection"));
+
         cut.FindAll("button").Single(b => b.TextContent == "Add CA").Click();
         Assert.Equal(["Contoso CA", "New CA"], _domain.CAs.Select(c => c.CAName).ToArray());
     }

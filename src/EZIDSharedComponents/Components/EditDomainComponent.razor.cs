@@ -235,14 +235,21 @@ namespace EZIDSharedComponents.Components
             {
                 _newCA.DomainID = "testDomain";
             }
-            var apiResponse = await _httpService.PostToBackend(_navigationManager.BaseUri + "api/Subscription/CheckCAConnection",
-            JsonSerializer.Serialize(_newCA));
-            if (apiResponse.Success)
+            try
             {
-                apiResponse = JsonSerializer.Deserialize<APIResultModel>(apiResponse.Message) ?? new APIResultModel(false, "Error contacting server, please try again");
-                Snackbar.Add(apiResponse.Message, apiResponse.Success ? Severity.Success : Severity.Error);
+                var apiResponse = await _httpService.PostToBackend(_navigationManager.BaseUri + "api/Subscription/CheckCAConnection",
+                JsonSerializer.Serialize(_newCA));
+                if (apiResponse.Success)
+                {
+                    apiResponse = JsonSerializer.Deserialize<APIResultModel>(apiResponse.Message) ?? new APIResultModel(false, "Error contacting server, please try again");
+                    Snackbar.Add(apiResponse.Message, apiResponse.Success ? Severity.Success : Severity.Error);
+                }
+                else
+                {
+                    Snackbar.Add("Error contacting server, please try again", Severity.Error);
+                }
             }
-            else
+            catch (Exception)
             {
                 Snackbar.Add("Error contacting server, please try again", Severity.Error);
             }

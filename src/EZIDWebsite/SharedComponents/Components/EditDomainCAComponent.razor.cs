@@ -48,14 +48,21 @@ public class EditDomainCAComponent : ComponentBase
         {
             CA.DomainID = "testDomain";
         }
-        var result = await _httpService.PostToBackend(_navigationManager.BaseUri + "api/Subscription/CheckCAConnection", JsonSerializer.Serialize(CA));
-        if (result.Success)
+        try
         {
-            result = JsonSerializer.Deserialize<APIResultModel>(result.Message) ?? new APIResultModel(false, "Error contacting server, please try again");
+            var result = await _httpService.PostToBackend(_navigationManager.BaseUri + "api/Subscription/CheckCAConnection", JsonSerializer.Serialize(CA));
+            if (result.Success)
+            {
+                result = JsonSerializer.Deserialize<APIResultModel>(result.Message) ?? new APIResultModel(false, "Error contacting server, please try again");
 
-            Snackbar.Add(result.Message, result.Success ? MudBlazor.Severity.Success : Severity.Error);
+                Snackbar.Add(result.Message, result.Success ? MudBlazor.Severity.Success : Severity.Error);
+            }
+            else
+            {
+                Snackbar.Add("Error contacting server, please try again", Severity.Error);
+            }
         }
-        else
+        catch (Exception)
         {
             Snackbar.Add("Error contacting server, please try again", Severity.Error);
         }
