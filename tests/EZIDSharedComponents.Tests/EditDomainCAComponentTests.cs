@@ -24,9 +24,10 @@ public class EditDomainCAComponentTests : ComponentTestContext
         Website.Body = "<html>Sign in</html>";
         cut.Find("button.btn-primary").Click();
         cut.WaitForAssertion(() => Assert.Contains("Error contacting server, please try again", Snackbars));
+        Assert.Equal("Test Connection", cut.Find("button.btn-primary").TextContent);
         cut.Find("button.float-right").Click();
 
-        Assert.Equal("Test Connection", cut.Find("button.btn-primary").TextContent);
+        Assert.Equal(2, Website.Requests.Count);
         var request = Website.Requests[0];
         Assert.Equal((HttpMethod.Post, "http://localhost/api/Subscription/CheckCAConnection"), (request.Method, request.Url));
         Assert.Equal("Contoso Root", JsonSerializer.Deserialize<DBDomainCAsModel>(request.Body)!.CAName);
