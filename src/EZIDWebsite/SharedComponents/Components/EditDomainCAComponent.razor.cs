@@ -40,7 +40,7 @@ public class EditDomainCAComponent : ComponentBase
         _testingCA = true;
         if (string.IsNullOrWhiteSpace(CA.DomainID) && CA.AgentURL.StartsWith("https://portal.certservice.example", StringComparison.InvariantCultureIgnoreCase))
         {
-            Snackbar.Add(_localizer["Error please enter the domain ID to test an EZCA CA"], MudBlazor.Severity.Error);
+            Snackbar.Add(_localizer["Error please enter the domain ID to test an EZCA CA"], Severity.Error);
             _testingCA = false;
             return;
         }
@@ -55,7 +55,7 @@ public class EditDomainCAComponent : ComponentBase
             {
                 result = JsonSerializer.Deserialize<APIResultModel>(result.Message) ?? new APIResultModel(false, "Error contacting server, please try again");
 
-                Snackbar.Add(result.Message, result.Success ? MudBlazor.Severity.Success : Severity.Error);
+                Snackbar.Add(result.Message, result.Success ? Severity.Success : Severity.Error);
             }
             else
             {
