@@ -53,9 +53,9 @@ public class RequestSCComponent : ComponentBase
 		if (AvailableSCs != null && AvailableSCs.Any())
 		{
 			_scModel.SCType = AvailableSCs[0];
-			foreach (string types in AvailableSCs)
+			foreach (string scType in AvailableSCs)
 			{
-				scDisplays.Add(new SCImageModel(types));
+				scDisplays.Add(new SCImageModel(scType));
 			}
 		}
 	}
